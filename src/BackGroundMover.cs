@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class BackGroundMover : MonoBehaviour {
+    public GameObject BackGround1, BackGround2;
+    public float speed;
+    // Use this for initialization
+    void Start () {
+    }
+	
+	// Update is called once per frame
+	void Update () {
+        if (BackGround1)
+        {
+         
+            // Only the downward direction is used; z is forced to zero so the layers stay on their
+            // plane.
+            Vector3 newPos = new Vector3(Vector3.down.x, Vector3.down.y, 0);
+            BackGround1.transform.Translate(newPos * Time.deltaTime * speed);
+            BackGround2.transform.Translate(newPos * Time.deltaTime * speed);
+            // Once a layer scrolls below -16.3 it jumps back to y=14, behind the other layer, so
+            // the two alternate.
+            if (BackGround1.transform.position.y <= -16.3f)
+            {
+                BackGround1.transform.localPosition = new Vector3(-1f, 14, 0);
+
+            }
+            if (BackGround2.transform.position.y <= -16.3f)
+            {
+                BackGround2.transform.localPosition = new Vector3(-1f, 14, 0);
+
+            }
+        }
+    }
+}

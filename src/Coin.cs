@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class Coin : MonoBehaviour
+{
+    private CoinSpawner cs;
+    private ScoreManager score;
+    private void OnCollisionEnter2D(Collision2D coll)
+    {
+
+        // Each pickup gives 20 points times the current multiplier and one saved coin.
+        if (coll.gameObject.tag == "Player")
+        {
+            score = FindObjectOfType<ScoreManager>();
+            score.AddScore(20);
+            PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins") + 1);
+            cs = FindObjectOfType<CoinSpawner>();
+            // Clearing the flag makes the spawner place a new coin on its next frame.
+            cs.CoinExists = false;
+            cs.PlaySound();
+            Destroy(this.gameObject);
+
+
+        }
+
+    }
+}

@@ -1,0 +1,98 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+public class MeteoriteSpawner : MonoBehaviour {
+    public GameObject[] Meteorites;
+
+    public float maxVelX;
+    public float minVelX;
+
+    public float maxVelY;
+    public float minVelY;
+    private GameObject meteorite;
+    private Rigidbody2D rbmeteorite;
+    public float MeteoriteTime;
+    public float time;
+    private float lostTime;
+    public float time_till_Next = 5f;
+    private Vector2 vel;
+    public float TimeBetween;
+    [Range(-1,1)]
+    public int multiplier;
+    public bool XSpeed;
+    public bool YSpeed;
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+        time += Time.deltaTime;
+        lostTime += Time.deltaTime;
+        if(lostTime >= time_till_Next)
+        {
+            lostTime = 0;
+           
+            meteorite = Instantiate(Meteorites[Random.Range(0, Meteorites.Length)]) as GameObject;
+            meteorite.transform.position = transform.position;
+            rbmeteorite = meteorite.GetComponent<Rigidbody2D>();
+            // The speed is drawn between -minVelX and 2*maxVelX, so a negative draw sends the
+            // meteor away from its target.
+            float velo = Random.Range(-minVelX, maxVelX * 2);
+            // Either 0 or 1: the upper bound of the integer Random.Range is excluded.
+            int otherOPtion = Random.Range(0, 2);
+            Vector3 positionToGo = Vector3.zero;
+            if (otherOPtion == 0)
+            {
+                positionToGo = FindObjectOfType<SpaceShipController>().transform.position;
+            }
+            if (otherOPtion == 1)
+            {
+                positionToGo = FindObjectOfType<Coin>().transform.position;
+            }
+            Vector3 vec = positionToGo - this.gameObject.transform.position;
+            float partx = vec.x * vec.x;
+            float party = vec.y * vec.y;
+            // Normalises the offset so velo alone sets the speed; if the target sits exactly on
+            // the spawner this divides by zero.
+            float totalPart = Mathf.Sqrt(partx + party);
+            vec = new Vector3(vec.x / totalPart, vec.y / totalPart);
+            vel.x = vec.x * velo;
+            vel.y = vec.y * velo;
+            meteorite.GetComponent<Meteorite>().lifeSpan = MeteoriteTime;
+            rbmeteorite.velocity = vel;
+            meteorite.GetComponent<Meteorite>().rotation = Random.Range(-2, 2);
+            // The next gap is TimeBetween plus 0.4 to 0.7 seconds; for example 1.0 gives 1.4 to
+            // 1.7.
+            time_till_Next = TimeBetween + Random.Range(0.4f, 0.7f);
+            
+           
+            
+
+        }
+        // Every 2 seconds the gap shrinks by 0.03 and speed bounds shift by multiplier, which is
+        // -1, 0 or 1.
+        if(time >= 2)
+        {
+            time = 0;
+            // TimeBetween can fall just below zero, but the random 0.4 second minimum still keeps
+            // the gap positive.
+            if(TimeBetween > 0)
+            {
+                TimeBetween -= 0.03f;
+            }
+            if(XSpeed)
+            {
+                maxVelX += 0.05f * multiplier;
+                minVelX += 0.04f * multiplier;
+                maxVelY -= 0.05f * multiplier;
+                minVelY += 0.05f * multiplier;
+            } if(YSpeed)
+            {
+                maxVelY += 0.05f * multiplier;
+                minVelY += 0.04f * multiplier;
+                maxVelX -= 0.05f * multiplier;
+                minVelX += 0.05f * multiplier;
+            }
+
+        }
+	}
+}
