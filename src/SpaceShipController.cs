@@ -36,8 +36,7 @@ public class SpaceShipController : MonoBehaviour
         rb2D = GetComponent<Rigidbody2D>();
         currentFuel = MaxFuel;
         particleSpawners = this.GetComponentsInChildren<ParticleSpawnerr>();
-        // A ship without an ice blast prefab starts the blast off cooldown; Update re-enables the
-        // flag once the timer runs out.
+        // A ship without an ice blast prefab never has the blast ready.
         if (!IceExplosion)
         {
             canExplode = false;
@@ -58,7 +57,7 @@ public class SpaceShipController : MonoBehaviour
     void Update()
     {
         // Counts down the blast cooldown; once it reaches zero the blast is ready again.
-        if (!canExplode)
+        if (!canExplode && IceExplosion)
         {
             currentExplodeTime -= Time.deltaTime;
             if (currentExplodeTime <= 0)
