@@ -55,7 +55,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool playOnAwake = true;
         float time;
 
         public bool isPlaying { get; private set; }

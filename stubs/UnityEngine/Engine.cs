@@ -92,7 +92,7 @@ namespace UnityEngine
 
         internal static void Awake(GameObject g)
         {
-            foreach (AudioSource s in g.components.OfType<AudioSource>().Where(s => s.playOnAwake && s.clip))
+            foreach (AudioSource s in g.components.OfType<AudioSource>().Where(s => s.clip))
                 s.Play();
         }
 
@@ -121,7 +121,10 @@ namespace UnityEngine
                 {
                     CircleCollider2D a = circles[i], b = circles[j];
                     Vector3 gap = a.transform.position - b.transform.position;
-                    if (MathF.Sqrt(gap.x * gap.x + gap.y * gap.y) >= a.radius + b.radius || !now.Add((a, b)) || touching.Contains((a, b)))
+                    if (MathF.Sqrt(gap.x * gap.x + gap.y * gap.y) >= a.radius + b.radius)
+                        continue;
+                    now.Add((a, b));
+                    if (touching.Contains((a, b)))
                         continue;
                     if (a.isTrigger || b.isTrigger)
                     {
