@@ -17,16 +17,16 @@ public class BackGroundMover : MonoBehaviour {
             Vector3 newPos = new Vector3(Vector3.down.x, Vector3.down.y, 0);
             BackGround1.transform.Translate(newPos * Time.deltaTime * speed);
             BackGround2.transform.Translate(newPos * Time.deltaTime * speed);
-            // Once a layer scrolls below -16.3 it jumps back to y=14, behind the other layer, so
-            // the two alternate.
+            // Once a layer scrolls below -16.3 it jumps back to y=14, less what it passed -16.3 by,
+            // behind the other layer, so the two alternate without a gap.
             if (BackGround1.transform.position.y <= -16.3f)
             {
-                BackGround1.transform.localPosition = new Vector3(-1f, 14, 0);
+                BackGround1.transform.localPosition = new Vector3(-1f, 14 + BackGround1.transform.position.y + 16.3f, 0);
 
             }
             if (BackGround2.transform.position.y <= -16.3f)
             {
-                BackGround2.transform.localPosition = new Vector3(-1f, 14, 0);
+                BackGround2.transform.localPosition = new Vector3(-1f, 14 + BackGround2.transform.position.y + 16.3f, 0);
 
             }
         }

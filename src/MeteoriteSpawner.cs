@@ -39,14 +39,18 @@ public class MeteoriteSpawner : MonoBehaviour {
             float velo = Random.Range(-minVelX, maxVelX * 2);
             // Either 0 or 1: the upper bound of the integer Random.Range is excluded.
             int otherOPtion = Random.Range(0, 2);
+            // With its target gone (the ship destroyed, or the coin just picked up), the meteor
+            // heads for the origin.
             Vector3 positionToGo = Vector3.zero;
-            if (otherOPtion == 0)
+            SpaceShipController ship = FindObjectOfType<SpaceShipController>();
+            Coin coin = FindObjectOfType<Coin>();
+            if (otherOPtion == 0 && ship)
             {
-                positionToGo = FindObjectOfType<SpaceShipController>().transform.position;
+                positionToGo = ship.transform.position;
             }
-            if (otherOPtion == 1)
+            if (otherOPtion == 1 && coin)
             {
-                positionToGo = FindObjectOfType<Coin>().transform.position;
+                positionToGo = coin.transform.position;
             }
             Vector3 vec = positionToGo - this.gameObject.transform.position;
             float partx = vec.x * vec.x;
@@ -59,7 +63,7 @@ public class MeteoriteSpawner : MonoBehaviour {
             vel.y = vec.y * velo;
             meteorite.GetComponent<Meteorite>().lifeSpan = MeteoriteTime;
             rbmeteorite.velocity = vel;
-            meteorite.GetComponent<Meteorite>().rotation = Random.Range(-2, 2);
+            meteorite.GetComponent<Meteorite>().rotation = Random.Range(-2, 3);
             // The next gap is TimeBetween plus 0.4 to 0.7 seconds; for example 1.0 gives 1.4 to
             // 1.7.
             time_till_Next = TimeBetween + Random.Range(0.4f, 0.7f);

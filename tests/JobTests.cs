@@ -164,6 +164,9 @@ public class JobTests
         Assert.Equal(1.47, spawner.TimeBetween, 3);
         Assert.Equal(1.55, spawner.maxVelX, 3);
         Assert.Equal(-0.96, spawner.minVelX, 3);
+        Play(1, KeyCode.R);
+        Play(600);
+        Assert.All(All<Meteorite>(), m => Assert.NotEqual(new Vector2(0, 0), m.GetComponent<Rigidbody2D>().velocity));
     }
 
     [Fact]
@@ -243,7 +246,7 @@ public class JobTests
         }
         while (one.position.y < before && Engine.FrameCount < 1200);
         Assert.InRange(before, -16.3f, -16f);
-        Assert.Equal(new Vector3(-1, 14, 0), one.position);
+        Assert.Equal(new Vector3(-1, 14 + (before - Time.deltaTime * background.speed) + 16.3f, 0), one.position);
         Assert.InRange(two.position.y, -2f, -1f);
     }
 

@@ -12,7 +12,8 @@ namespace UnityEngine
         internal static readonly List<string> screenText = new List<string>();
         internal static string click;
         internal static bool loading;
-        static readonly List<GameObject> destroying = new List<GameObject>();
+        // Objects to remove, with the seconds left before they go (0: at the end of this frame).
+        static readonly Dictionary<GameObject, float> destroying = new Dictionary<GameObject, float>();
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
         static Action scene;
@@ -67,8 +68,9 @@ namespace UnityEngine
             foreach (MonoBehaviour b in Started())
                 Send(b, "OnGUI");
             click = null;
-            destroying.ForEach(Remove);
-            destroying.Clear();
+            foreach (GameObject g in destroying.Keys.ToList())
+                if ((destroying[g] -= Time.deltaTime) < 0 && destroying.Remove(g))
+                    Remove(g);
             if (loading)
             {
                 loading = false;
@@ -96,7 +98,7 @@ namespace UnityEngine
                 s.Play();
         }
 
-        internal static void Destroy(GameObject g) => destroying.Add(g);
+        internal static void Destroy(GameObject g, float t) => destroying[g] = Math.Min(t, destroying.GetValueOrDefault(g, t));
 
         static void Remove(GameObject g)
         {

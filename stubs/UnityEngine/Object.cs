@@ -39,7 +39,7 @@ namespace UnityEngine
             return copy;
         }
 
-        public static void Destroy(Object obj) => Engine.Destroy((GameObject)obj);
+        public static void Destroy(Object obj, float t = 0) => Engine.Destroy((GameObject)obj, t);
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
 
