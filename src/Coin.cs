@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Coin : MonoBehaviour
 {
-    private CoinSpawner cs;
+    private CoinSpawner coinSpawner;
     private ScoreManager score;
     private void OnCollisionEnter2D(Collision2D coll)
     {
@@ -13,10 +13,10 @@ public class Coin : MonoBehaviour
             score = FindObjectOfType<ScoreManager>();
             score.AddScore(20);
             PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins") + 1);
-            cs = FindObjectOfType<CoinSpawner>();
+            coinSpawner = FindObjectOfType<CoinSpawner>();
             // Clearing the flag makes the spawner place a new coin on its next frame.
-            cs.CoinExists = false;
-            cs.PlaySound();
+            coinSpawner.CoinExists = false;
+            coinSpawner.PlaySound();
             Destroy(this.gameObject);
 
 

@@ -4,7 +4,7 @@ public class Meteorite : MonoBehaviour {
     private float time;
     public float lifeSpan;
     public float rotation;
-    private float rotate;
+    private float angle;
     public GameObject ExplosionPrefab;
 
 
@@ -12,8 +12,8 @@ public class Meteorite : MonoBehaviour {
     {
         // Rotation is set from the angle before it advances, so each frame shows the previous
         // frame's angle.
-        transform.rotation = Quaternion.EulerRotation(0, 0, rotate);
-        rotate += rotation * Time.deltaTime;
+        transform.rotation = Quaternion.EulerRotation(0, 0, angle);
+        angle += rotation * Time.deltaTime;
         time += Time.deltaTime;
         // A meteor that lives past lifeSpan seconds is removed without an explosion.
         if (time >= lifeSpan)

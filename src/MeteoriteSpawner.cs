@@ -12,7 +12,7 @@ public class MeteoriteSpawner : MonoBehaviour {
     private Rigidbody2D rbmeteorite;
     public float MeteoriteTime;
     public float time;
-    private float lostTime;
+    private float timeSinceSpawn;
     public float time_till_Next = 5f;
     private Vector2 vel;
     public float TimeBetween;
@@ -26,41 +26,41 @@ public class MeteoriteSpawner : MonoBehaviour {
     {
         
         time += Time.deltaTime;
-        lostTime += Time.deltaTime;
-        if(lostTime >= time_till_Next)
+        timeSinceSpawn += Time.deltaTime;
+        if(timeSinceSpawn >= time_till_Next)
         {
-            lostTime = 0;
+            timeSinceSpawn = 0;
            
             meteorite = Instantiate(Meteorites[Random.Range(0, Meteorites.Length)]) as GameObject;
             meteorite.transform.position = transform.position;
             rbmeteorite = meteorite.GetComponent<Rigidbody2D>();
             // The speed is drawn between -minVelX and 2*maxVelX, so a negative draw sends the
             // meteor away from its target.
-            float velo = Random.Range(-minVelX, maxVelX * 2);
+            float speed = Random.Range(-minVelX, maxVelX * 2);
             // Either 0 or 1: the upper bound of the integer Random.Range is excluded.
-            int otherOPtion = Random.Range(0, 2);
+            int targetOption = Random.Range(0, 2);
             // With its target gone (the ship destroyed, or the coin just picked up), the meteor
             // heads for the origin.
             Vector3 positionToGo = Vector3.zero;
             SpaceShipController ship = FindObjectOfType<SpaceShipController>();
             Coin coin = FindObjectOfType<Coin>();
-            if (otherOPtion == 0 && ship)
+            if (targetOption == 0 && ship)
             {
                 positionToGo = ship.transform.position;
             }
-            if (otherOPtion == 1 && coin)
+            if (targetOption == 1 && coin)
             {
                 positionToGo = coin.transform.position;
             }
             Vector3 vec = positionToGo - this.gameObject.transform.position;
-            float partx = vec.x * vec.x;
-            float party = vec.y * vec.y;
-            // Normalises the offset so velo alone sets the speed; if the target sits exactly on
-            // the spawner this divides by zero.
-            float totalPart = Mathf.Sqrt(partx + party);
-            vec = new Vector3(vec.x / totalPart, vec.y / totalPart);
-            vel.x = vec.x * velo;
-            vel.y = vec.y * velo;
+            float squaredX = vec.x * vec.x;
+            float squaredY = vec.y * vec.y;
+            // Normalises the offset so speed alone sets how fast it flies; if the target sits exactly
+            // on the spawner this divides by zero.
+            float distance = Mathf.Sqrt(squaredX + squaredY);
+            vec = new Vector3(vec.x / distance, vec.y / distance);
+            vel.x = vec.x * speed;
+            vel.y = vec.y * speed;
             meteorite.GetComponent<Meteorite>().lifeSpan = MeteoriteTime;
             rbmeteorite.velocity = vel;
             meteorite.GetComponent<Meteorite>().rotation = Random.Range(-2, 3);

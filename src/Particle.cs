@@ -3,7 +3,7 @@ using UnityEngine;
 public class Particle : MonoBehaviour {
     public Vector2 velocity;
     public float lifeTime;
-    private Vector3 currentPoz;
+    private Vector3 currentPosition;
     private float myTime;
 	// Use this for initialization
 	void Start () {
@@ -16,8 +16,8 @@ public class Particle : MonoBehaviour {
         // The particle is destroyed after lifeTime, but this frame still moves it.
         if (myTime > lifeTime)
             Destroy(this.gameObject);
-        currentPoz = this.transform.localPosition;
+        currentPosition = this.transform.localPosition;
         // Moves in local space; its parent is a plain holder object.
-        this.transform.localPosition = currentPoz + (Vector3)velocity * Time.deltaTime; 
+        this.transform.localPosition = currentPosition + (Vector3)velocity * Time.deltaTime; 
 	}
 }

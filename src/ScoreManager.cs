@@ -6,10 +6,10 @@ public class ScoreManager : MonoBehaviour {
     private float time;
     private SpaceShipController player;
     private float multiplier = 1f;
-    private BackGroundMover[] bgs;
+    private BackGroundMover[] backgrounds;
     // Use this for initialization
     void Start () {
-        bgs = FindObjectsOfType<BackGroundMover>();
+        backgrounds = FindObjectsOfType<BackGroundMover>();
         
 	}
 	
@@ -32,9 +32,9 @@ public class ScoreManager : MonoBehaviour {
             if(time >= 2)
             {
                 multiplier += 0.125f;
-                for(int i =0; i < bgs.Length;i++)
+                for(int i =0; i < backgrounds.Length;i++)
                 {
-                    bgs[i].speed += 0.1f;
+                    backgrounds[i].speed += 0.1f;
                 }
                 time = 0;
             }
@@ -48,8 +48,8 @@ public class ScoreManager : MonoBehaviour {
         GUI.Label(new Rect(Screen.width - 100, 15, 100, 50), "Coins: " + PlayerPrefs.GetInt("Coins"));
         GUI.Label(new Rect(50, Screen.height - 50, 100, 50), "Score: " + (int)score);
     }
-    public void AddScore(float ad)
+    public void AddScore(float amount)
     {
-        score += ad * multiplier;
+        score += amount * multiplier;
     }
 }

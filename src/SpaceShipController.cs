@@ -14,7 +14,7 @@ public class SpaceShipController : MonoBehaviour
 
     public Vector2 Acceleration;
     private ParticleSpawnerr[] particleSpawners;
-    private bool wait;
+    private bool canBoost;
 
     public bool canExplode = true;
     public float timeUntillExplode;
@@ -83,15 +83,15 @@ public class SpaceShipController : MonoBehaviour
             WinController win = FindObjectOfType<WinController>();
             win.isFinihsed = true;
         }
-        // Boost needs Space and the wait flag; once fuel reaches zero, wait turns off until fuel
+        // Boost needs Space and canBoost; once fuel reaches zero, canBoost turns off until fuel
         // recharges above 1.
-        if (Input.GetKey(KeyCode.Space) && wait)
+        if (Input.GetKey(KeyCode.Space) && canBoost)
         {
             // Boost adds Acceleration to the base speeds and widens the exhaust particles.
             currentSpeedX = SpeedX + Acceleration.x;
             currentSpeedY = SpeedY + Acceleration.y;
             if (currentFuel <= 0)
-                wait = false;
+                canBoost = false;
             for (int i = 0; i < particleSpawners.Length; i++)
             {
                 particleSpawners[i].Range = basicRangeParticle + RangeParticle;
@@ -117,7 +117,7 @@ public class SpaceShipController : MonoBehaviour
             }
             if (currentFuel > 1 || currentFuel >= MaxFuel)
             {
-                wait = true;
+                canBoost = true;
             }
         }
        // Locks rotation so collisions never spin the ship.

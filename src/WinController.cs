@@ -10,7 +10,7 @@ public class WinController : MonoBehaviour {
     
     private string[] Names;
 
-    private bool didThings;
+    private bool endHandled;
 	void Start () {
         highScore = PlayerPrefs.GetInt("High Score");
 
@@ -36,7 +36,7 @@ public class WinController : MonoBehaviour {
         if (isFinihsed)
         {
             // Runs once per round: plays the death sound and stores a new high score.
-            if (!didThings)
+            if (!endHandled)
             {
                 thisDeathAudio = (AudioSource)Instantiate(AudioDeathPrefab);
 
@@ -47,7 +47,7 @@ public class WinController : MonoBehaviour {
                     PlayerPrefs.SetInt("High Score",currentScore);
                     highScore = currentScore;
                 }
-                didThings = true;
+                endHandled = true;
             }
             
             GUI.Label(new Rect((Screen.width / 2) - 100, (Screen.height / 2) - 130, 200, 50), "        HIGHEST SCORE: " + highScore);
