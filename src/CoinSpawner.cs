@@ -38,7 +38,7 @@ public class CoinSpawner : MonoBehaviour {
         // An earlier pickup sound that still plays is removed once its clip has had time to end.
         if (thisAudio != null)
             Destroy(thisAudio.gameObject, thisAudio.clip.length);
-        thisAudio = (AudioSource)Instantiate(audioPrefab);
+        thisAudio = Instantiate(audioPrefab);
         
         thisAudio.transform.SetParent(this.transform);
         

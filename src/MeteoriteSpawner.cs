@@ -31,7 +31,7 @@ public class MeteoriteSpawner : MonoBehaviour {
         {
             timeSinceSpawn = 0;
            
-            meteorite = Instantiate(Meteorites[Random.Range(0, Meteorites.Length)]) as GameObject;
+            meteorite = Instantiate(Meteorites[Random.Range(0, Meteorites.Length)]);
             meteorite.transform.position = transform.position;
             rbmeteorite = meteorite.GetComponent<Rigidbody2D>();
             // The speed is drawn between -minVelX and 2*maxVelX, so a negative draw sends the

@@ -38,7 +38,7 @@ public class WinController : MonoBehaviour {
             // Runs once per round: plays the death sound and stores a new high score.
             if (!endHandled)
             {
-                thisDeathAudio = (AudioSource)Instantiate(AudioDeathPrefab);
+                thisDeathAudio = Instantiate(AudioDeathPrefab);
 
                 
                 currentScore = (int)FindObjectOfType<ScoreManager>().score;
