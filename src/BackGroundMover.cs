@@ -12,11 +12,8 @@ public class BackGroundMover : MonoBehaviour {
         if (BackGround1)
         {
          
-            // Only the downward direction is used; z is forced to zero so the layers stay on their
-            // plane.
-            Vector3 newPos = new Vector3(Vector3.down.x, Vector3.down.y, 0);
-            BackGround1.transform.Translate(newPos * Time.deltaTime * speed);
-            BackGround2.transform.Translate(newPos * Time.deltaTime * speed);
+            BackGround1.transform.Translate(Vector3.down * Time.deltaTime * speed);
+            BackGround2.transform.Translate(Vector3.down * Time.deltaTime * speed);
             // Once a layer scrolls below -16.3 it jumps back to y=14, less what it passed -16.3 by,
             // behind the other layer, so the two alternate without a gap.
             if (BackGround1.transform.position.y <= -16.3f)
